@@ -1,0 +1,32 @@
+using System;
+using System.IO;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+
+namespace WeeklyPollDemoWebApps
+{
+    public partial class FileServer : System.Web.UI.Page
+    {
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            string directory = @"C:\UploadedFiles\";
+
+            // Get all the file names.
+            string[] keys = Request.Files.AllKeys;
+
+            // Loop through each key.
+            foreach (string key in keys)
+            {
+                // Get the posted file.
+                HttpPostedFile file = Request.Files[key];
+
+                // Save it to local directory.
+                file.SaveAs(directory + Path.GetFileName(file.FileName));
+            }
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace WeeklyPollDemoWebApps
+{
+    public partial class FileServer
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+    }
+}

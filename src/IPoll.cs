@@ -1,0 +1,8 @@
+namespace WeeklyPollDemoWebApps
+{
+    public interface IPoll
+    {
+        string Create();
+        string GetStats();
+    }
+}

@@ -1,0 +1,7 @@
+namespace WeeklyPollDemoWebApps
+{
+    public partial class PollControl
+    {
+        protected global::System.Web.UI.WebControls.Substitution sub2;
+    }
+}
