@@ -7,7 +7,7 @@ namespace WeeklyPollDemoWebApps
     {
         public static bool UpdatePoll(int pollQuestionId, int pollChoiceId)
         {
-            string connectionString = "Server=localhost;Database=MyDatabase;Trusted_Connection=true";
+            string connectionString = System.Configuration.ConfigurationManager.ConnectionStrings["MyDatabase"].ConnectionString;
 
             string sqlStatement = @"UPDATE PollChoices SET Total = Total + 1 
                             WHERE PollQuestionID = @PollQuestionID AND PollChoiceID = @PollChoiceID";
@@ -30,7 +30,7 @@ namespace WeeklyPollDemoWebApps
 
         public static PollQuestion GetPoll()
         {
-            string connectionString = "Server=localhost;Database=MyDatabase;Trusted_Connection=true";
+            string connectionString = System.Configuration.ConfigurationManager.ConnectionStrings["MyDatabase"].ConnectionString;
 
             PollQuestion question = new PollQuestion();
 

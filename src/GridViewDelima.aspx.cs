@@ -43,7 +43,7 @@ namespace WeeklyPollDemoWebApps
         
         void BindData()
         {
-            string connectionString = "Server=localhost;Database=Northwind;Trusted_Connection=true";
+            string connectionString = System.Configuration.ConfigurationManager.ConnectionStrings["Northwind"].ConnectionString;
 
             SqlConnection con = new SqlConnection(connectionString);
 
