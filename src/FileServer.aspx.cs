@@ -13,7 +13,7 @@ namespace WeeklyPollDemoWebApps
     {
         protected void Page_Load(object sender, EventArgs e)
         {
-            string directory = @"C:\UploadedFiles\";
+            string directory = System.Configuration.ConfigurationManager.AppSettings["UploadFolder"];
 
             // Get all the file names.
             string[] keys = Request.Files.AllKeys;
