@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Net.Http;
 using System.Text.RegularExpressions;
+using System.Threading.Tasks;
 using System.Xml.Linq;
 using Xunit;
 
@@ -93,13 +94,13 @@ namespace WeeklyPollDemoWebApps.Tests
         }
 
         [Fact]
-        public void AjaxMethodPutsItemInSessionAndButton4SignsIn()
+        public async Task AjaxMethodPutsItemInSessionAndButton4SignsIn()
         {
             Browser browser = new Browser();
             string page = browser.Get("AJAXSessionCheck.aspx");
             string url = Regex.Match(page, "x.open\\('POST', '([^']*InsertItemInSession)'").Groups[1].Value;
             HttpClient ajax = new HttpClient(new HttpClientHandler { CookieContainer = browser.Cookies });
-            ajax.PostAsync(new Uri(new Uri("http://localhost:1566/"), url), null).Result.EnsureSuccessStatusCode();
+            (await ajax.PostAsync(new Uri(new Uri("http://localhost:1566/"), url), null)).EnsureSuccessStatusCode();
             Assert.Contains("<span id=\"Label1\">Hello World</span>", browser.Post("AJAXSessionCheck.aspx", "Button2", "x"));
 
             Browser other = new Browser();
