@@ -18,11 +18,11 @@ namespace WeeklyPollDemoWebApps
             // Get all the file names.
             string[] keys = Request.Files.AllKeys;
 
-            // Loop through each key.
-            foreach (string key in keys)
+            // Loop through each file; a name may be posted with several files.
+            for (int i = 0; i < keys.Length; i++)
             {
                 // Get the posted file.
-                HttpPostedFile file = Request.Files[key];
+                HttpPostedFile file = Request.Files[i];
 
                 // Save it to local directory.
                 file.SaveAs(directory + Path.GetFileName(file.FileName));

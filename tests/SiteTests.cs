@@ -91,6 +91,12 @@ namespace WeeklyPollDemoWebApps.Tests
             Assert.Contains("Completed!", browser.Callback("UploadMultipleFiles.aspx", "__Page", paths[0] + "|" + paths[1] + "|"));
             Assert.Equal("first file", File.ReadAllText(Path.Combine(folder, Path.GetFileName(paths[0]))));
             Assert.Equal("second file", File.ReadAllText(Path.Combine(folder, Path.GetFileName(paths[1]))));
+
+            MultipartFormDataContent form = new MultipartFormDataContent();
+            form.Add(new StringContent("third file"), "file", "third.txt");
+            form.Add(new StringContent("fourth file"), "file", "fourth.txt");
+            new HttpClient().PostAsync("http://localhost:1566/FileServer.aspx", form).Result.EnsureSuccessStatusCode();
+            Assert.Equal("fourth file", File.ReadAllText(Path.Combine(folder, "fourth.txt")));
         }
 
         [Fact]
