@@ -94,9 +94,10 @@ namespace WeeklyPollDemoWebApps.Tests
 
             MultipartFormDataContent form = new MultipartFormDataContent();
             form.Add(new StringContent("third file"), "file", "third.txt");
-            form.Add(new StringContent("fourth file"), "file", "fourth.txt");
+            string fourth = Guid.NewGuid() + ".txt";
+            form.Add(new StringContent("fourth file"), "file", fourth);
             new HttpClient().PostAsync("http://localhost:1566/FileServer.aspx", form).Result.EnsureSuccessStatusCode();
-            Assert.Equal("fourth file", File.ReadAllText(Path.Combine(folder, "fourth.txt")));
+            Assert.Equal("fourth file", File.ReadAllText(Path.Combine(folder, fourth)));
         }
 
         [Fact]
