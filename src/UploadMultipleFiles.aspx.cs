@@ -60,8 +60,7 @@ namespace WeeklyPollDemoWebApps
 
         public void RaiseCallbackEvent(string eventArgument)
         {
-            string fileNamestring = eventArgument;
-            string[] fileNames = fileNamestring.TrimEnd('|').Split('|');
+            string[] fileNames = eventArgument.TrimEnd('|').Split('|');
 
             System.Net.WebClient client = new System.Net.WebClient();
 
