@@ -52,16 +52,16 @@ namespace WeeklyPollDemoWebApps
             string returnValue = string.Empty;
 
             // Create an instance of the IPoll.
-            IPoll Ipoll = new WeeklyPoll();
+            IPoll poll = new WeeklyPoll();
 
             // Check if the cookie exists.
             if (DoesCookieExists())
             {
-                returnValue = Ipoll.GetStats();
+                returnValue = poll.GetStats();
             }
             else
             {
-                returnValue = Ipoll.Create();
+                returnValue = poll.Create();
             }
 
             return returnValue;
