@@ -74,10 +74,17 @@ namespace WeeklyPollDemoWebApps.Tests
             for (int i = 0; i < fields.Length; i += 2)
                 form[fields[i]] = fields[i + 1];
 
-            string answer = _client.PostAsync(page, new FormUrlEncodedContent(form)).Result.Content.ReadAsStringAsync().Result;
+            string answer = Send(page, new FormUrlEncodedContent(form));
             if (!form.ContainsKey("__CALLBACKID"))
                 _html = answer;
             return answer;
+        }
+
+        public string Send(string page, HttpContent content)
+        {
+            HttpResponseMessage response = _client.PostAsync(page, content).Result;
+            response.EnsureSuccessStatusCode();
+            return response.Content.ReadAsStringAsync().Result;
         }
 
         public string Callback(string page, string target, string argument)

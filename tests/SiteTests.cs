@@ -96,7 +96,7 @@ namespace WeeklyPollDemoWebApps.Tests
             form.Add(new StringContent("third file"), "file", "third.txt");
             string fourth = Guid.NewGuid() + ".txt";
             form.Add(new StringContent("fourth file"), "file", fourth);
-            new HttpClient().PostAsync("http://localhost:1566/FileServer.aspx", form).Result.EnsureSuccessStatusCode();
+            browser.Send("FileServer.aspx", form);
             Assert.Equal("fourth file", File.ReadAllText(Path.Combine(folder, fourth)));
         }
 
